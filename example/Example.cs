@@ -7,7 +7,7 @@ public static class Example {
 	/// <summary>
 	/// Builds the scene with a GameManager for that config object and starts it; the tests use it too.
 	/// </summary>
-	public static GameManager Start(string parseObjectID) {
+	public static void Start(string parseObjectID) {
 		ParseClient.Initialize("program", "http://127.0.0.1:1337/parse/");
 
 		GameObject.NewScene();
@@ -19,7 +19,6 @@ public static class Example {
 		GameManager gameManager = new GameObject("GameManager").AddComponent<GameManager>();
 		gameManager.ParseObjectID = parseObjectID;
 		gameManager.gameObject.SendMessage("Start");
-		return gameManager;
 	}
 
 	/// <summary>
