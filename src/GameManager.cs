@@ -446,10 +446,10 @@ public class GameManager : MonoBehaviour {
 
 		foreach (GameObject gameObject in articlePanels) {
 			if (gameObject.name == name) {
-				CanvasGroup objCance = gameObject.GetComponent<CanvasGroup> ();
-				objCance.alpha = 1.0f;
-				objCance.interactable = true;
-				objCance.blocksRaycasts = true;
+				CanvasGroup canvasGroup = gameObject.GetComponent<CanvasGroup> ();
+				canvasGroup.alpha = 1.0f;
+				canvasGroup.interactable = true;
+				canvasGroup.blocksRaycasts = true;
 
 				Debug.Log ("Panel Enabled");
 			}
@@ -463,10 +463,10 @@ public class GameManager : MonoBehaviour {
 	public void DisableArticlePanels() {
 		foreach (GameObject gameObject in articlePanels) {
 
-			CanvasGroup objCance = gameObject.GetComponent<CanvasGroup> ();
-			objCance.alpha = 0f;
-			objCance.interactable = false;
-			objCance.blocksRaycasts = false;
+			CanvasGroup canvasGroup = gameObject.GetComponent<CanvasGroup> ();
+			canvasGroup.alpha = 0f;
+			canvasGroup.interactable = false;
+			canvasGroup.blocksRaycasts = false;
 
 		}
 	}
